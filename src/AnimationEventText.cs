@@ -1,0 +1,22 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class AnimationEventText : MonoBehaviour
+{
+    // Start is called before the first frame update
+    void Start()
+    {
+       
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+     
+    }
+
+    public void OnEvent()
+    {
+        Debug.Log("OK");
+    }
+}

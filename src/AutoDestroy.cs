@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class AutoDestroy : MonoBehaviour
+{
+    [HideInInspector]
+    private ParticleSystem ps;
+
+    void Start()
+    {
+        ps = GetComponent<ParticleSystem>();
+    }
+
+    void Update()
+    {
+        if (ps)
+        {
+            if (!ps.IsAlive())
+            {
+                Destroy(gameObject);
+            }
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+// Sets the GameObject to a random direction on Start()
+public class CFX_Demo_RandomDir : MonoBehaviour {
+
+	public Vector3 min = new Vector3(0, 0, 0);
+	public Vector3 max = new Vector3(0, 360, 0);
+
+	void Start() {
+		// Each axis is picked on its own within [min, max]; the defaults only spin around Y.
+		transform.eulerAngles = new Vector3(Random.Range(min.x, max.x), Random.Range(min.y, max.y), Random.Range(min.z, max.z));
+	}
+}

@@ -1,0 +1,41 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using System;
+public class KGenerateNameForTopBoth : MonoBehaviour
+{
+    public List<string> names;
+    public string[] lines;
+    string TheNameTodisplay;
+    Text name;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        name = GetComponent<Text>();
+        TextAsset txts = Resources.Load<TextAsset>("OurListOfNames");
+        // One entry per line of the text asset; a trailing newline yields an empty entry that can
+        // be picked.
+        string[] arrayLine = txts.text.Split("\n"[0]);
+        TheNameTodisplay = arrayLine[UnityEngine.Random.Range(0, arrayLine.Length)];
+        
+
+
+
+}
+
+    // Update is called once per frame
+    void Update()
+    {
+        // The name shows only while a target is tracked; KTrackGameObject copies this text onto
+        // the target's name.
+        if (GetComponent<KTrackGameObject>().TrackObject!=null)
+        {
+            name.text = TheNameTodisplay;
+        }
+        else
+        {
+            name.text = string.Empty;
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+
+public class PlayerNameTexting : MonoBehaviour
+{
+   
+    Text name;
+    // Start is called before the first frame update
+    void Start()
+    {
+        name = GetComponent<Text>();
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        // Reads the saved name every frame and falls back to the default when none is stored.
+        name.text = PlayerPrefs.GetString("SixName", "帅帅的我");
+    }
+}
