@@ -1,0 +1,10 @@
+public static class EffectsScene
+{
+    public static void Build()
+    {
+    }
+
+    public static void Play()
+    {
+    }
+}

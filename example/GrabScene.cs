@@ -1,0 +1,10 @@
+public static class GrabScene
+{
+    public static void Build()
+    {
+    }
+
+    public static void Play()
+    {
+    }
+}

@@ -1,0 +1,10 @@
+public static class JoystickScene
+{
+    public static void Build()
+    {
+    }
+
+    public static void Play()
+    {
+    }
+}

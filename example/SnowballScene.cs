@@ -1,0 +1,10 @@
+public static class SnowballScene
+{
+    public static void Build()
+    {
+    }
+
+    public static void Play()
+    {
+    }
+}

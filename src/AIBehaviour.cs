@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class AIBehaviour : MonoBehaviour
+{
+    public int killnumber;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class SnowBallBehaviour : MonoBehaviour
+{
+    public Vector3 ShotAngle;
+}
