@@ -18,6 +18,7 @@ public class GWBDestroyAfterTime : MonoBehaviour {
         // On mobile, Unity maps the first touch to mouse button 0.
         if (Input.GetMouseButtonDown(0))
         {
+            GWBGlobal.gameStart = true;
             Fjoy.SetActive(true);
             ObjText1.SetActive(false);
             ObjImage1.SetActive(true);
