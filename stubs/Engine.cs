@@ -38,6 +38,8 @@ namespace UnityEngine
         /// <summary>Empties the world: objects, timers, clock, input, prefs and the activity's calls.</summary>
         public static void Reset()
         {
+            // Objects kept by the game's statics (the tween runner, music instances) count as destroyed.
+            foreach (GameObject go in objects) { go.destroyed = true; go.components.ForEach(c => c.destroyed = true); }
             objects.Clear(); destroyQueue.Clear(); coroutines.Clear(); invokes.Clear(); awakeQueue.Clear();
             Loads.Clear(); Builders.Clear();
             sceneToLoad = null; activeScene = ""; building = 0; fixedClock = 0; FrameCount = 0;
