@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 public class KCameraFollow : MonoBehaviour
@@ -27,6 +28,8 @@ public class KCameraFollow : MonoBehaviour
     {
         StartCoroutine("DoSizeUp");
     }
+
+    IEnumerator DoSizeUp() => WCameraFollow.SizeUpPulse(SizeUp);
 
     // Update is called once per frame
     void FixedUpdate()

@@ -14,9 +14,9 @@ public class KGenerateNameForTopBoth : MonoBehaviour
     {
         name = GetComponent<Text>();
         TextAsset txts = Resources.Load<TextAsset>("OurListOfNames");
-        // One entry per line of the text asset; a trailing newline yields an empty entry that can
-        // be picked.
-        string[] arrayLine = txts.text.Split("\n"[0]);
+        // One entry per line of the text asset; empty lines (a trailing newline) and the "\r" of
+        // CRLF endings give no entry.
+        string[] arrayLine = txts.text.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
         TheNameTodisplay = arrayLine[UnityEngine.Random.Range(0, arrayLine.Length)];
         
 

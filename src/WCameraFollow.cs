@@ -89,7 +89,10 @@ public class WCameraFollow : MonoBehaviour
     StartCoroutine("DoSizeUp");
   }
 
-  IEnumerator DoSizeUp()
+  IEnumerator DoSizeUp() => SizeUpPulse(SizeUp);
+
+  // The SizeUp pulse, KCameraFollow's too.
+  public static IEnumerator SizeUpPulse(GameObject SizeUp)
   {
     // DOKill first, so repeated size-ups do not stack competing tweens.
     SizeUp.transform.DOKill();

@@ -38,6 +38,7 @@ namespace UnityEngine
         /// <summary>Empties the world: objects, timers, clock, input, prefs and the activity's calls.</summary>
         public static void Reset()
         {
+            foreach (GameObject go in objects) go.destroyed = true;
             objects.Clear(); destroyQueue.Clear(); coroutines.Clear(); invokes.Clear(); awakeQueue.Clear();
             Loads.Clear(); Builders.Clear();
             sceneToLoad = null; activeScene = ""; building = 0; fixedClock = 0; FrameCount = 0;

@@ -111,6 +111,7 @@ namespace UnityEngine
         public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
         {
             Vector3 f = forward.normalized;
+            if (f == Vector3.zero) return identity;
             Vector3 r = Vector3.Cross(upwards, f).normalized;
             if (r == Vector3.zero) r = Vector3.right;
             Vector3 u = Vector3.Cross(f, r);
