@@ -195,7 +195,7 @@ namespace UnityEngine
                 {
                     if (!(c is MonoBehaviour m)) continue;
                     coroutines.RemoveAll(co => co.owner == m);
-                    if (m.live) { m.live = false; Send(m, "OnDisable"); }
+                    m.live = false;
                 }
             }
         }

@@ -141,7 +141,7 @@ namespace UnityEngine
                 enabledValue = value;
                 if (!(this is MonoBehaviour m)) return;
                 if (value && !live && awoken && gameObject.activeInHierarchy) { live = true; Engine.Send(m, "OnEnable"); }
-                else if (!value && live) { live = false; Engine.Send(m, "OnDisable"); }
+                else if (!value) live = false;
             }
         }
     }
@@ -160,8 +160,6 @@ namespace UnityEngine
             if (Engine.Advance(co)) Engine.coroutines.Add(co);
             return co;
         }
-
-        public void StopAllCoroutines() => Engine.coroutines.RemoveAll(c => c.owner == this);
 
         public void Invoke(string methodName, float time)
         {

@@ -17,7 +17,6 @@ namespace UnityEngine
     {
         public Vector3 velocity;
         public bool isKinematic;
-        public bool useGravity = true;
         public RigidbodyConstraints constraints;
 
         public Vector3 position { get => transform.position; set => transform.position = value; }
@@ -57,7 +56,6 @@ namespace UnityEngine
     public class Collision
     {
         public GameObject gameObject { get; internal set; }
-        public Collider collider { get; internal set; }
         public Transform transform => gameObject.transform;
     }
 
@@ -89,7 +87,7 @@ namespace UnityEngine
             {
                 Rigidbody rb = go.GetComponent<Rigidbody>();
                 if (rb == null || !go.activeInHierarchy || !rb.Moves) continue;
-                if (rb.useGravity) rb.velocity += gravity * dt;
+                rb.velocity += gravity * dt;
                 RigidbodyConstraints c = rb.constraints;
                 if ((c & RigidbodyConstraints.FreezePositionX) != 0) rb.velocity.x = 0;
                 if ((c & RigidbodyConstraints.FreezePositionY) != 0) rb.velocity.y = 0;
@@ -121,7 +119,7 @@ namespace UnityEngine
         static void Notify(GameObject target, Collider other)
         {
             if (target.destroyed || other.destroyed) return;
-            Collision collision = new Collision { gameObject = other.gameObject, collider = other };
+            Collision collision = new Collision { gameObject = other.gameObject };
             foreach (Component c in target.components.ToArray())
             {
                 if (c is MonoBehaviour m && m.enabled && target.activeInHierarchy) Engine.Send(m, "OnCollisionEnter", collision);
