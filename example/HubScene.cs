@@ -5,7 +5,7 @@ using UnityEngine.UI;
 /// <summary>
 /// The hub (GameStart1): "Main Camera" carries Service and JYSJDZZscript; the Canvas holds the coins, the
 /// game 5 lock, the information panel and the shop. The games it opens are built as far as the back button
-/// needs: their music and a Service.
+/// needs: their music and a Service; MNMainMenu's camera also carries its MNGlobal with two level locks.
 /// </summary>
 public static class HubScene
 {
@@ -19,7 +19,7 @@ public static class HubScene
         Game<BGMusic>("EnterName");
         Game<GameBGM>("MainMenu");
         Game<JYGameBGM>("JYMainMenu");
-        Game<MNGameBGM>("MNMainMenu");
+        Game<MNGameBGM>("MNMainMenu", cam => cam.AddComponent<MNGlobal>().LevelLocks = new[] { Host.Make("LevelLock1"), Host.Make("LevelLock2") });
         Engine.Build("GameStart1", () =>
         {
             MainCamera = Host.Make("Main Camera", tag: "MainCamera");
@@ -39,11 +39,13 @@ public static class HubScene
     }
 
     // A game the hub opens: its music, kept across loads, and a Service for the back button.
-    static void Game<T>(string scene) where T : Component
+    static void Game<T>(string scene, System.Action<GameObject> camera = null) where T : Component
     {
         Engine.Builders[scene] = () =>
         {
-            Host.Make("Main Camera").AddComponent<Service>();
+            GameObject cam = Host.Make("Main Camera");
+            cam.AddComponent<Service>();
+            camera?.Invoke(cam);
             Host.Make(typeof(T).Name).AddComponent<T>();
         };
     }

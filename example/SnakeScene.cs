@@ -16,7 +16,9 @@ public static class SnakeScene
     {
         Engine.Build(sceneName, () =>
         {
-            Host.Make("Main Camera", tag: "MainCamera").AddComponent<GWBGlobal>();
+            GameObject cam = Host.Make("Main Camera", tag: "MainCamera");
+            cam.AddComponent<Service>();
+            cam.AddComponent<GWBGlobal>().LockText = Host.Make("LockText").AddComponent<Text>();
             Joy = Host.Make("Joystick");
             Joy.AddComponent<Joystick>();
             Joy.SetActive(false);

@@ -100,30 +100,40 @@ public class HubTests
     [Fact]
     public void VideoRewardsOnThePhonesAnswer()
     {
-        Engine.Reset(); Start();
-        GWBGlobal snake = HubScene.MainCamera.AddComponent<GWBGlobal>();
-        snake.LockText = Host.Make("LockText").AddComponent<Text>();
-        MNGlobal levels = HubScene.MainCamera.AddComponent<MNGlobal>();
-        levels.LevelLocks = new[] { Host.Make("Lock1"), Host.Make("Lock2") };
+        // 7 from the snake scene, whose camera carries Service beside GWBGlobal.
+        Engine.Reset();
+        SnakeScene.Build(); Engine.Step();
         PlayerPrefs.SetInt("CurrentCharGWB", 3);
+        GWBGlobal snake = Object.FindObjectOfType<GWBGlobal>();
+        Object.FindObjectOfType<Service>().CallVideo(7);
+        Assert.Equal("show_Inter_Video_Ad(7)", LastCall);
+        Object.FindObjectOfType<Service>().GetVideoCallback("true");
+        Assert.Equal(1, PlayerPrefs.GetInt("CurrentCharlock3"));
+        Assert.False(snake.LockText.gameObject.activeSelf);
+
+        Engine.Reset(); Start();
         S.CallVideo(1); Engine.Run(1);
         S.GetVideoCallback("false");
         Assert.Equal(100, PlayerPrefs.GetInt("Coin"));
         S.GetVideoCallback("true");
-        foreach (int n in new[] { 7, 9, 99, 13 })
+        foreach (int n in new[] { 9, 13 })
         {
             S.CallVideo(n);
-            Assert.Equal("show_Inter_Video_Ad(" + n + ")", LastCall);
             S.GetVideoCallback("true");
         }
         Assert.Equal(600, PlayerPrefs.GetInt("Coin"));
-        Assert.Equal(1, PlayerPrefs.GetInt("CurrentCharlock3"));
-        Assert.False(snake.LockText.gameObject.activeSelf);
         Assert.Equal(4, PlayerPrefs.GetInt("NumberTime"));
+        Assert.Equal(1, KGlobal.revivenum);
+
+        // 99 from MNMainMenu as OnGame5 opens it.
+        Hub.OnGame5(); Engine.Step(2);
+        MNGlobal levels = Object.FindObjectOfType<MNGlobal>();
+        Assert.True(levels.LevelLocks[0].activeSelf);
+        Object.FindObjectOfType<Service>().CallVideo(99);
+        Object.FindObjectOfType<Service>().GetVideoCallback("true");
         Assert.Equal(1, PlayerPrefs.GetInt("UnLock1"));
         Assert.False(levels.LevelLocks[0].activeSelf);
         Assert.True(levels.LevelLocks[1].activeSelf);
-        Assert.Equal(1, KGlobal.revivenum);
     }
 
     [Fact]
