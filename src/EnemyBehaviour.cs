@@ -72,7 +72,8 @@ public class EnemyBehaviour : MonoBehaviour
         GameObject other = col.gameObject;
         if (other.tag == "Arena" && isjump)
         {
-            // Landed: walks again.
+            // Landed: the arena stops its slide, and it walks again.
+            GetComponent<Rigidbody>().velocity = Vector3.zero;
             isjump = false;
             IsInHand = false;
             Walk = true;

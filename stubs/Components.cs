@@ -114,8 +114,8 @@ namespace UnityEngine.AI
         public bool updateRotation = true;
         public Vector3 velocity;
         Vector3 simulated;
-        bool placed, hasPath;
-        Vector3 destination;
+        bool placed, hasPath, standing;
+        Vector3 destination, stood;
 
         public Vector3 nextPosition
         {
@@ -140,8 +140,19 @@ namespace UnityEngine.AI
             }
         }
 
+        // Ground: a static collider whose top lies under the point.
+        static bool Ground(Vector3 p) => Physics.Colliders().Exists(c =>
+        {
+            (Vector3 min, Vector3 max) = c.Box;
+            return !c.Moves && min.x <= p.x && p.x <= max.x && min.z <= p.z && p.z <= max.z && max.y <= p.y;
+        });
+
         void Step()
         {
+            // The ground it stands on is its mesh: pushed past the edge, it is put back where it stood.
+            if (enabled && updatePosition && standing && !Ground(transform.position)) transform.position = stood;
+            standing = enabled && Ground(transform.position);
+            stood = transform.position;
             if (updatePosition || !placed) { simulated = transform.position; placed = true; }
             velocity = Vector3.zero;
             if (!enabled || !hasPath) return;

@@ -65,7 +65,7 @@ namespace UnityEngine
         internal static readonly HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
         const float touch = 0.01f;
 
-        static List<Collider> Colliders()
+        internal static List<Collider> Colliders()
         {
             List<Collider> list = new List<Collider>();
             foreach (GameObject go in Engine.objects)

@@ -82,14 +82,17 @@ public class GrabTests
     }
 
     [Fact]
-    public void NoGrabWhenTheTargetsHandIsFull()
+    public void NoGrabWhenTheTargetsHandIsFullAndNoShoveOffTheArena()
     {
         PDPlayerMovement player = Start(0);
         E(0).HaveSomethingInTheHand = true;
-        Enemies[0].transform.position = new Vector3(1.5f, 1, 0);
-        DragRight(40);
-        Engine.Run(1);
+        Enemies[0].GetComponent<NavMeshAgent>().enabled = true;
+        player.transform.position = new Vector3(3, 1, 0);
+        Enemies[0].transform.position = new Vector3(4.5f, 1, 0);
+        DragRight(150);
+        Engine.Run(2);
         Assert.True(!player.HaveSomethingInTheHand && Enemies[0].transform.parent == null);
+        Assert.True(Enemies[0].transform.position.y > 0.9f && Enemies[0].transform.position.x <= 6);
     }
 
     [Fact]
@@ -112,14 +115,25 @@ public class GrabTests
         RunUntil(() => player.Walk);
         Assert.Equal(1, player.transform.position.y, 1);
 
-        // A thrown enemy walks again once it lands.
-        EnemyBehaviour other = E(1);
-        other.gameObject.SetActive(true);
-        other.enabled = true;
-        (other.Walk, other.isjump) = (false, true);
-        other.transform.position = new Vector3(-4, 4, 4);
-        RunUntil(() => other.Walk);
-        Assert.True(other.GetComponent<NavMeshAgent>().enabled && !other.isjump);
+        // An enemy that the player throws onto the arena lands, stays there and walks at the nearest fighter.
+        player = Start(0);
+        enemy = Enemies[0];
+        Enemies[2].SetActive(false);
+        player.transform.position = new Vector3(-5, 1, -3);
+        enemy.transform.position = new Vector3(-3.5f, 1, -3);
+        DragRight(40);
+        RunUntil(() => player.HaveSomethingInTheHand);
+        E(0).enabled = true;
+        Engine.Run(0.3f);
+        Host.Release();
+        RunUntil(() => E(0).Walk);
+        Assert.True(enemy.GetComponent<NavMeshAgent>().enabled && !E(0).isjump);
+        before = Vector3.Distance(enemy.transform.position, player.transform.position);
+        Engine.Run(1);
+        Assert.True(Vector3.Distance(enemy.transform.position, player.transform.position) < before - 2);
+        Engine.Run(4);
+        Assert.True(enemy.activeSelf && PDGlobal.KillsNumber == 0);
+        Assert.True(System.Math.Abs(enemy.transform.position.x) < 6 && System.Math.Abs(enemy.transform.position.z) < 6);
     }
 
     [Fact]
