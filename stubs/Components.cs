@@ -150,9 +150,9 @@ namespace UnityEngine.AI
         void Step()
         {
             // The ground it stands on is its mesh: pushed past the edge, it is put back where it stood.
-            if (enabled && updatePosition && standing && !Ground(transform.position)) transform.position = stood;
-            standing = enabled && Ground(transform.position);
-            stood = transform.position;
+            bool ground = Ground(transform.position);
+            if (enabled && updatePosition && standing && !ground) transform.position = stood;
+            else { standing = enabled && ground; stood = transform.position; }
             if (updatePosition || !placed) { simulated = transform.position; placed = true; }
             velocity = Vector3.zero;
             if (!enabled || !hasPath) return;
