@@ -151,7 +151,7 @@ public class OurPlayerMovement : MonoBehaviour
         {
             // Faces the horizontal part of the velocity while the pointer is held.
             onlyyvelocity = new Vector3(rb.velocity.x, 0, rb.velocity.z);
-            if (rb.velocity != Vector3.zero)
+            if (onlyyvelocity != Vector3.zero)
                 transform.rotation = Quaternion.LookRotation(onlyyvelocity);
         }
         if (Input.GetMouseButtonUp(0))

@@ -199,7 +199,7 @@ public class PDPlayerMovement : MonoBehaviour
         // Facing follows velocity with y dropped, so the player stays upright. It only turns while
         // the touch is held.
         VelocityExpectY = new Vector3(rb.velocity.x, 0.0f, rb.velocity.z);
-        if (rb.velocity != Vector3.zero)
+        if (VelocityExpectY != Vector3.zero)
         {
           transform.rotation = Quaternion.LookRotation(VelocityExpectY);
         }
@@ -209,7 +209,7 @@ public class PDPlayerMovement : MonoBehaviour
 
   void Update()
   {
-    if (Input.GetMouseButtonUp(0) && HaveSomethingInTheHand)
+    if (Input.GetMouseButtonUp(0) && HaveSomethingInTheHand && CollectedGameObject.transform.parent == transform)
     {
       // DOKill stops the carry tweens first so they do not keep moving the thrown target.
       CollectedGameObject.transform.DOKill();

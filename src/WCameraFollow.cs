@@ -100,7 +100,7 @@ public class WCameraFollow : MonoBehaviour
     SizeUp.transform.DOScale(SizeUp.transform.localScale * 1.2f, 0.2f);
     SizeUp.GetComponent<Image>().DOFade(1, 0.2f);
     yield return new WaitForSecondsRealtime(2f);
-    SizeUp.transform.DOScale(SizeUp.transform.localScale * 0.8f, 0.2f);
+    SizeUp.transform.DOScale(SizeUp.transform.localScale / 1.2f, 0.2f);
     SizeUp.GetComponent<Image>().DOFade(0, 0.5f);
   }
 

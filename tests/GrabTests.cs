@@ -75,6 +75,10 @@ public class GrabTests
         Assert.True(enemy.transform.parent == null && !body.isKinematic && body.velocity.y > 6 && body.velocity.x > 4);
         Engine.Run(0.15f);
         Assert.False(box.enabled);
+        float rise = body.velocity.y;
+        Host.Tap(new Vector3(540, 960, 0));
+        Engine.Step();
+        Assert.True(body.velocity.y < rise);
         Engine.Run(0.1f);
         Assert.True(box.enabled && player.HaveSomethingInTheHand);
         Engine.Run(1);
@@ -210,5 +214,10 @@ public class GrabTests
         Host.Release();
         Engine.Step();
         Assert.Equal(1, Anim(player));
+        // Held at the joystick's centre while falling, the player keeps its facing.
+        Quaternion facing = player.transform.rotation;
+        player.transform.position = new Vector3(0, 4, 0);
+        Host.Drag(new Vector3(540, 960, 0), new Vector3(540, 960, 0), 3);
+        Assert.Equal(facing, player.transform.rotation);
     }
 }

@@ -218,7 +218,7 @@ public class SnowballTests
         Assert.Equal(1.2f, pulse.localScale.x, 3);
         Assert.Equal(1, pulse.GetComponent<Image>().color.a);
         Engine.Run(2.5f);
-        Assert.Equal(0.96f, pulse.localScale.x, 3);
+        Assert.Equal(1, pulse.localScale.x, 3);
         Assert.Equal(0, pulse.GetComponent<Image>().color.a);
     }
 }
