@@ -23,7 +23,7 @@ public class KGlobal : MonoBehaviour
     public static int levelnum;
     public GameObject WinGameUI;
     /// <summary>
-    /// Starts true so Update cannot declare a win before waitfo has counted the players.
+    /// Starts true so Update cannot declare a win before CountTargets has counted the players.
     /// </summary>
     bool Done = true;
     public GameObject[] AI;
@@ -90,9 +90,9 @@ public class KGlobal : MonoBehaviour
         KillsNumber = 0;
         PlayerKillsNumber = 0;
         NumberOfPlayer = 0;
-        StartCoroutine("waitfo");
+        StartCoroutine("CountTargets");
     }
-    IEnumerator waitfo()
+    IEnumerator CountTargets()
     {
         // Counts after a half-second real-time delay, which timeScale does not affect; anything
         // tagged Target later is not counted.

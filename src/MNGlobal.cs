@@ -7,11 +7,11 @@ public class MNGlobal : MonoBehaviour
 
     void Start()
     {
-        DDD();
+        RefreshLocks();
     }
 
     //按已解锁的关卡刷新锁
-    public void DDD()
+    public void RefreshLocks()
     {
         for (int i = 0; i < LevelLocks.Length; i++)
         {

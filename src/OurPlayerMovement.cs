@@ -105,15 +105,15 @@ public class OurPlayerMovement : MonoBehaviour
             KCameraFollow.newzoffset *= 1.1f;
         }
             // Hides sizeUp after 2 s. Overlapping knockouts each schedule their own hide.
-            Invoke("time", 2);
+            Invoke("HideSizeUp", 2);
         
     }
 
-        void time()
+        void HideSizeUp()
     {
         sizeUp.SetActive(false);
     }
-    void time1()
+    void HideSizeUp1()
     {
         sizeUp1.SetActive(false);
     }
@@ -182,7 +182,7 @@ public class OurPlayerMovement : MonoBehaviour
                 // Respawns at (25, 0.55, 0) and shows sizeUp1 for 5 s.
                 transform.position = Vector3.zero + Vector3.right * 25 + Vector3.up * 0.55f ;
                 sizeUp1.SetActive(true);
-                Invoke("time1", 5);
+                Invoke("HideSizeUp1", 5);
             }
             else
             {

@@ -18,7 +18,7 @@ public class PDTrackGameObject : MonoBehaviour
         // one found wins.
         if (gameObject.name == "OurPlayerName")
         {
-            StartCoroutine("getnamesupport");
+            StartCoroutine("FindPlayerNameHandler");
         }
 
         if (TrackObject != null)
@@ -27,20 +27,20 @@ public class PDTrackGameObject : MonoBehaviour
             // The tracked object must have a parent.
             if (TrackObject.transform.parent.gameObject.tag != "Player")
 
-                StartCoroutine("Da");
+                StartCoroutine("CopyNameToTarget");
 
 
         }
     }
 
-    IEnumerator Da()
+    IEnumerator CopyNameToTarget()
     {
         yield return new WaitForSecondsRealtime(1f);
         TrackObject.GetComponent<GetThisName>().ThisName = this.GetComponent<Text>().text;
     }
 
 
-    IEnumerator getnamesupport()
+    IEnumerator FindPlayerNameHandler()
     {
         yield return new WaitForSecondsRealtime(0.5f);
         foreach (GameObject go in GameObject.FindGameObjectsWithTag(("OurPlayerNameHandler")))

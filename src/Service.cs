@@ -250,7 +250,7 @@ public class Service : MonoBehaviour
             {
                 PlayerPrefs.SetInt("UnLock" + (PlayerPrefs.GetInt("CurrentUnlock") + 1), 1);
                 PlayerPrefs.SetInt("CurrentUnlock", PlayerPrefs.GetInt("CurrentUnlock") + 1);
-                gameObject.GetComponent<MNGlobal>().DDD();
+                gameObject.GetComponent<MNGlobal>().RefreshLocks();
             }
             else if (order_num1 == 12)
             {

@@ -34,7 +34,7 @@ public class WCameraFollow : MonoBehaviour
   private void Awake()
   {
     PlayersAmount = 0;
-    StartCoroutine("after");
+    StartCoroutine("CountTargets");
 
     // CurrentChar picks char1 to char6 and defaults to 1. Any other value spawns no character.
     if (PlayerPrefs.GetInt("CurrentChar", 1) == 1)
@@ -72,7 +72,7 @@ public class WCameraFollow : MonoBehaviour
   /// Counts Target-tagged objects after 0.8 s. The end-of-round check stays off until this count is
   /// done.
   /// </summary>
-  IEnumerator after()
+  IEnumerator CountTargets()
   {
 
     yield return new WaitForSecondsRealtime(0.8f);

@@ -6,7 +6,7 @@ public class sixdestroyAfterTime : MonoBehaviour
 {
     bool Done;
 
-    IEnumerator DE()
+    IEnumerator FadeAndDestroy()
     {
         GetComponent<SpriteRenderer>().DOFade(0, 1);
         yield return new WaitForSecondsRealtime(1);
@@ -30,7 +30,7 @@ public class sixdestroyAfterTime : MonoBehaviour
             if(Done == false)
             {
                 Done = true;
-                StartCoroutine("DE");
+                StartCoroutine("FadeAndDestroy");
             }
         }
     }
