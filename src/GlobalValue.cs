@@ -10,5 +10,5 @@ public class GlobalValue
     public static int GetNoTest_BL;
     public static int GetShowAdsLevel;
     // 界面类型：1 回到 GameStart1，2 回到 GameStart2
-    public static int UITpyeAppear = 1;
+    public static int UITypeAppear = 1;
 }

@@ -12,7 +12,7 @@ public class OurPlayerMovement : MonoBehaviour
     public Joystick joystick;
     Rigidbody rb;
     public float Speed;
-    Vector3 onlyyvelocity;
+    Vector3 VelocityExceptY;
     public GameObject SnowBallChild;
     public GameObject newball;
     public bool StopMoving;
@@ -150,9 +150,9 @@ public class OurPlayerMovement : MonoBehaviour
         if (Input.GetMouseButton(0))
         {
             // Faces the horizontal part of the velocity while the pointer is held.
-            onlyyvelocity = new Vector3(rb.velocity.x, 0, rb.velocity.z);
-            if (onlyyvelocity != Vector3.zero)
-                transform.rotation = Quaternion.LookRotation(onlyyvelocity);
+            VelocityExceptY = new Vector3(rb.velocity.x, 0, rb.velocity.z);
+            if (VelocityExceptY != Vector3.zero)
+                transform.rotation = Quaternion.LookRotation(VelocityExceptY);
         }
         if (Input.GetMouseButtonUp(0))
         {

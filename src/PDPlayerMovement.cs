@@ -15,14 +15,14 @@ public class PDPlayerMovement : MonoBehaviour
   public Joystick joystick;
   Rigidbody rb;
   public float Speed;
-  Vector3 VelocityExpectY;
+  Vector3 VelocityExceptY;
   public GameObject CollectedGameObject;
   public Animator MyAnim;
   public bool HaveSomethingInTheHand;
   int randomWalking;
   public bool Walk = true;
   public GameObject TapToContiniue;
-  int vulnerbale;
+  int vulnerable;
   bool isShowAds = false;
 
   [DllImport("__Internal")]
@@ -151,7 +151,7 @@ public class PDPlayerMovement : MonoBehaviour
 
     // Rolls 1 to 3 on every collision. A grab needs more than 1, so about two in three contacts
     // can grab.
-    vulnerbale = Random.Range(1, 4);
+    vulnerable = Random.Range(1, 4);
 
     // Touching the arena gives joystick control back when it was switched off.
     if (col.gameObject.tag == "Arena" && Walk == false)
@@ -159,7 +159,7 @@ public class PDPlayerMovement : MonoBehaviour
       Walk = true;
     }
     else
-    if (col.gameObject.tag == "Target" && vulnerbale > 1 && !col.gameObject.GetComponent<EnemyBehaviour>().HaveSomethingInTheHand && !HaveSomethingInTheHand)
+    if (col.gameObject.tag == "Target" && vulnerable > 1 && !col.gameObject.GetComponent<EnemyBehaviour>().HaveSomethingInTheHand && !HaveSomethingInTheHand)
     {
 
       // A grab needs both sides to have empty hands. The target becomes a passive child: its AI,
@@ -198,10 +198,10 @@ public class PDPlayerMovement : MonoBehaviour
       {
         // Facing follows velocity with y dropped, so the player stays upright. It only turns while
         // the touch is held.
-        VelocityExpectY = new Vector3(rb.velocity.x, 0.0f, rb.velocity.z);
-        if (VelocityExpectY != Vector3.zero)
+        VelocityExceptY = new Vector3(rb.velocity.x, 0.0f, rb.velocity.z);
+        if (VelocityExceptY != Vector3.zero)
         {
-          transform.rotation = Quaternion.LookRotation(VelocityExpectY);
+          transform.rotation = Quaternion.LookRotation(VelocityExceptY);
         }
       }
     }

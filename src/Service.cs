@@ -141,8 +141,8 @@ public class Service : MonoBehaviour
 
     public void GetPayCallback(string str)
     {
-        bool magnetAppear = bool.Parse(str);
-        if (magnetAppear)
+        bool answer = bool.Parse(str);
+        if (answer)
         {
             if (order_num == 1)
             {
@@ -205,8 +205,8 @@ public class Service : MonoBehaviour
 
     public void GetVideoCallback(string str)
     {
-        bool magnetAppear = bool.Parse(str);
-        if (magnetAppear)
+        bool answer = bool.Parse(str);
+        if (answer)
         {
             if (order_num1 == 1)
             {
@@ -274,8 +274,8 @@ public class Service : MonoBehaviour
 
     public void GetCmCallback(string str)
     {
-        bool magnetAppear = bool.Parse(str);
-        if (magnetAppear)
+        bool answer = bool.Parse(str);
+        if (answer)
         {
             if (order_num2 == 1)
             {
@@ -303,8 +303,8 @@ public class Service : MonoBehaviour
     // 得到播视频是否出现
     public void GetValueOfVideoCallback(string str)
     {
-        int magnetAppear = int.Parse(str);
-        GlobalValue.VideoAppear = magnetAppear;
+        int answer = int.Parse(str);
+        GlobalValue.VideoAppear = answer;
     }
 
     //评论是否出现
@@ -317,8 +317,8 @@ public class Service : MonoBehaviour
 
     public void GetValueOfCommentCallback(string str)
     {
-        int magnetAppear = int.Parse(str);
-        GlobalValue.CommentAppear = magnetAppear;
+        int answer = int.Parse(str);
+        GlobalValue.CommentAppear = answer;
     }
 
     // 兑换码
@@ -332,44 +332,44 @@ public class Service : MonoBehaviour
     //得到兑换码里返回的类型
     public void GetEx_ID(string str)
     {
-        int magnetAppear = int.Parse(str);
-        if (magnetAppear == 1)
+        int answer = int.Parse(str);
+        if (answer == 1)
         {
             _Coin = PlayerPrefs.GetInt("Coin", 0) + 500;
         }
-        else if (magnetAppear == 2)
+        else if (answer == 2)
         {
             _Coin = PlayerPrefs.GetInt("Coin", 0) + 1000;
         }
-        else if (magnetAppear == 3)
+        else if (answer == 3)
         {
             _Coin = PlayerPrefs.GetInt("Coin", 0) + 1500;
         }
-        else if (magnetAppear == 4)
+        else if (answer == 4)
         {
             _Coin = PlayerPrefs.GetInt("Coin", 0) + 2000;
         }
-        else if (magnetAppear == 5)
+        else if (answer == 5)
         {
             _Coin = PlayerPrefs.GetInt("Coin", 0) + 2500;
         }
-        else if (magnetAppear == 6)
+        else if (answer == 6)
         {
             _Coin = PlayerPrefs.GetInt("Coin", 0) + 3000;
         }
-        else if (magnetAppear == 7)
+        else if (answer == 7)
         {
             _Coin = PlayerPrefs.GetInt("Coin", 0) + 3500;
         }
-        else if (magnetAppear == 8)
+        else if (answer == 8)
         {
             _Coin = PlayerPrefs.GetInt("Coin", 0) + 4000;
         }
-        else if (magnetAppear == 9)
+        else if (answer == 9)
         {
             _Coin = PlayerPrefs.GetInt("Coin", 0) + 4500;
         }
-        else if (magnetAppear==10)
+        else if (answer==10)
         {
             _Coin = PlayerPrefs.GetInt("Coin", 0) + 5000;
         }
@@ -387,8 +387,8 @@ public class Service : MonoBehaviour
     //得到本金百分⽐
     public void GetPercentCallback(string str)
     {
-        int magnetAppear = int.Parse(str);
-        GlobalValue.GetNoTest_BL = magnetAppear;
+        int answer = int.Parse(str);
+        GlobalValue.GetNoTest_BL = answer;
     }
 
     public void CallBudan()
@@ -401,10 +401,10 @@ public class Service : MonoBehaviour
     // java调⽤Unity方法
     public void GetBudanCallback(string str)
     {
-        int magnetAppear = int.Parse(str);
-        if (magnetAppear != 0)
+        int answer = int.Parse(str);
+        if (answer != 0)
         {
-            order_num = magnetAppear;
+            order_num = answer;
             GetPayCallback("true");
         }
     }
@@ -420,8 +420,8 @@ public class Service : MonoBehaviour
     // 广告是否显示答复
     public void GetShowAdsLevel(string str)
     {
-        int magnetAppear = int.Parse(str);
-        GlobalValue.GetShowAdsLevel = magnetAppear;
+        int answer = int.Parse(str);
+        GlobalValue.GetShowAdsLevel = answer;
     }
 
     //展示广告
@@ -450,11 +450,11 @@ public class Service : MonoBehaviour
         if (SceneManager.GetActiveScene().name == "EnterName")
         {
             Destroy(BGMusic.instance.gameObject);
-            if (GlobalValue.UITpyeAppear == 1)
+            if (GlobalValue.UITypeAppear == 1)
             {
                 SceneManager.LoadScene("GameStart1");
             }
-            else if (GlobalValue.UITpyeAppear == 2)
+            else if (GlobalValue.UITypeAppear == 2)
             {
                 SceneManager.LoadScene("GameStart2");
             }
@@ -462,11 +462,11 @@ public class Service : MonoBehaviour
         else if (SceneManager.GetActiveScene().name == "MainMenu")
         {
             Destroy(GameBGM.instance.gameObject);
-            if (GlobalValue.UITpyeAppear == 1)
+            if (GlobalValue.UITypeAppear == 1)
             {
                 SceneManager.LoadScene("GameStart1");
             }
-            else if (GlobalValue.UITpyeAppear == 2)
+            else if (GlobalValue.UITypeAppear == 2)
             {
                 SceneManager.LoadScene("GameStart2");
             }
@@ -475,11 +475,11 @@ public class Service : MonoBehaviour
         {
             CallUIType();
             Destroy(JYGameBGM.instance.gameObject);
-            if (GlobalValue.UITpyeAppear == 1)
+            if (GlobalValue.UITypeAppear == 1)
             {
                 SceneManager.LoadScene("GameStart1");
             }
-            else if (GlobalValue.UITpyeAppear == 2)
+            else if (GlobalValue.UITypeAppear == 2)
             {
                 SceneManager.LoadScene("GameStart2");
             }
@@ -491,11 +491,11 @@ public class Service : MonoBehaviour
         else if (SceneManager.GetActiveScene().name == "MNMainMenu")
         {
             Destroy(MNGameBGM.instance.gameObject);
-            if (GlobalValue.UITpyeAppear == 1)
+            if (GlobalValue.UITypeAppear == 1)
             {
                 SceneManager.LoadScene("GameStart1");
             }
-            else if (GlobalValue.UITpyeAppear == 2)
+            else if (GlobalValue.UITypeAppear == 2)
             {
                 SceneManager.LoadScene("GameStart2");
             }
@@ -504,11 +504,11 @@ public class Service : MonoBehaviour
         {
             if (Back.activeSelf)
             {
-                if (GlobalValue.UITpyeAppear == 1)
+                if (GlobalValue.UITypeAppear == 1)
                 {
                     SceneManager.LoadScene("GameStart1");
                 }
-                else if (GlobalValue.UITpyeAppear == 2)
+                else if (GlobalValue.UITypeAppear == 2)
                 {
                     SceneManager.LoadScene("GameStart2");
                 }
@@ -542,8 +542,8 @@ public class Service : MonoBehaviour
     public void GetUIType(string str)
     {
 
-        int magnetAppear = int.Parse(str);
-        GlobalValue.UITpyeAppear = magnetAppear;
+        int answer = int.Parse(str);
+        GlobalValue.UITypeAppear = answer;
     }
 
     // 信息

@@ -16,7 +16,7 @@ public class HubTests
     {
         GlobalValue.TheRecordNumber = new int[10];
         GlobalValue.CommentAppear = GlobalValue.VideoAppear = GlobalValue.GetNoTest_BL = GlobalValue.GetShowAdsLevel = 0;
-        GlobalValue.UITpyeAppear = 1;
+        GlobalValue.UITypeAppear = 1;
         Service.order_num1 = Service.order_num2 = 99;
         KGlobal.revivenum = 0;
         BGMusic.instance = null; GameBGM.instance = null; JYGameBGM.instance = null; MNGameBGM.instance = null;
@@ -155,7 +155,7 @@ public class HubTests
         Engine.Reset(); Start();
         Assert.Equal(new[] { "get_Show_Video_Button()", "get_Show_Cm_Button()" }, AndroidJavaObject.Calls);
         S.GetValueOfVideoCallback("1"); S.GetValueOfCommentCallback("2"); S.GetPercentCallback("30"); S.GetShowAdsLevel("4"); S.GetUIType("2");
-        Assert.Equal((1, 2, 30, 4, 2), (GlobalValue.VideoAppear, GlobalValue.CommentAppear, GlobalValue.GetNoTest_BL, GlobalValue.GetShowAdsLevel, GlobalValue.UITpyeAppear));
+        Assert.Equal((1, 2, 30, 4, 2), (GlobalValue.VideoAppear, GlobalValue.CommentAppear, GlobalValue.GetNoTest_BL, GlobalValue.GetShowAdsLevel, GlobalValue.UITypeAppear));
     }
 
     [Fact]
@@ -179,7 +179,7 @@ public class HubTests
         Back(() => Hub.OnGame1(), () => JYGameBGM.instance, "GameStart1");
         S.GameExit();
         Assert.Equal("gameExit()", LastCall);
-        GlobalValue.UITpyeAppear = 2;
+        GlobalValue.UITypeAppear = 2;
         Back(() => Hub.OnGame5(), () => MNGameBGM.instance, "GameStart2");
 
         Engine.Builders["2PlayerModeMenu"] = () => Host.Make("Main Camera").AddComponent<Service>();
