@@ -59,7 +59,7 @@ public class AiControl : MonoBehaviour
     void FixedUpdate()
     {
         Move();
-        rb.MovePosition(agent.gameObject.transform.position + agent.velocity * Time.fixedDeltaTime); // use fixed delta time
+        rb.MovePosition(agent.transform.position + agent.velocity * Time.fixedDeltaTime); // use fixed delta time
         agent.nextPosition = rb.position;
 
     }
@@ -97,15 +97,15 @@ public class AiControl : MonoBehaviour
     private void BackTheBase()
     {
         agent.speed = wanderSpeed;
-        agent.nextPosition = agent.gameObject.transform.position;
+        agent.nextPosition = agent.transform.position;
         if (SceneManager.GetActiveScene().name == "SampleScene")
         {
-            agent.SetDestination(transform.GetChild(1).gameObject.transform.position);
+            agent.SetDestination(transform.GetChild(1).position);
         }
         else if (SceneManager.GetActiveScene().name == "TEAM")
         {
             agent.SetDestination(TeamBase.transform.position);
-            float distance = Vector3.Distance(agent.gameObject.transform.position, TeamBase.transform.position);
+            float distance = Vector3.Distance(agent.transform.position, TeamBase.transform.position);
             if(distance<2f)
             {            
                 BackToBase = false;
@@ -119,12 +119,11 @@ public class AiControl : MonoBehaviour
     //搜索目标
     public void SearchTail()
     {
-        Vector3 spherePos = new Vector3(transform.GetChild(0).transform.position.x, transform.GetChild(0).transform.position.y, transform.GetChild(0).transform.position.z);
-        Collider[] colliders = Physics.OverlapSphere(spherePos, 20);
+        Collider[] colliders = Physics.OverlapSphere(transform.GetChild(0).position, 20);
         for (int i = 0; i < colliders.Length; i++)
         {
 
-            if (!tracking && colliders[i].transform.tag == "Tail")
+            if (!tracking && colliders[i].tag == "Tail")
             {
                 if (SceneManager.GetActiveScene().name == "SampleScene")
                 {
@@ -168,7 +167,7 @@ public class AiControl : MonoBehaviour
             agent.speed = wanderSpeed;
             if (Target != null)
             {
-                agent.nextPosition = agent.gameObject.transform.position;
+                agent.nextPosition = agent.transform.position;
                 agent.SetDestination(Target.transform.position);
                 if (Target.transform.parent != null)
                 {
@@ -196,7 +195,7 @@ public class AiControl : MonoBehaviour
             agent.speed = wanderSpeed;
             if (Target != null)
             {
-                agent.nextPosition = agent.gameObject.transform.position;
+                agent.nextPosition = agent.transform.position;
                 agent.SetDestination(Target.transform.position);
                 if (Target.transform.parent != null)
                 {
@@ -240,13 +239,12 @@ public class AiControl : MonoBehaviour
     public Vector3 RandomWanderPoint()
     {
         Vector3 pos = Random.insideUnitSphere * wanderRadius + transform.position;
-        NavMesh.SamplePosition(pos, out var hit, wanderRadius, -1);
+        NavMesh.SamplePosition(pos, out var hit, wanderRadius, NavMesh.AllAreas);
         return new Vector3(hit.position.x, transform.position.y, hit.position.z);
     }
     //向前移动
     public void Move()
     {
-        float curspeed = speed;
         for (int i = 1; i < BodyParts.Count; i++)
         {
             CurBodyPart = BodyParts[i];
@@ -258,7 +256,7 @@ public class AiControl : MonoBehaviour
 
             newpos.y = BodyParts[0].position.y;
 
-            float t = Time.deltaTime * dis / minDistance * curspeed;
+            float t = Time.deltaTime * dis / minDistance * speed;
 
             if (t > 0.5f) t = 0.5f;
 

@@ -97,8 +97,7 @@ public class KGlobal : MonoBehaviour
         // Counts after a half-second real-time delay, which timeScale does not affect; anything
         // tagged Target later is not counted.
         yield return new WaitForSecondsRealtime(0.5f);
-        var objs = GameObject.FindGameObjectsWithTag("Target");
-        foreach (GameObject obj in objs)
+        foreach (GameObject obj in GameObject.FindGameObjectsWithTag("Target"))
         {
             NumberOfPlayer++;
         }

@@ -9,9 +9,9 @@ public class KTrackGameObject : MonoBehaviour
         if(TrackObject != null)
         {
             // Places the label at the target's screen-pixel position plus Offset.
-            gameObject.transform.position = Camera.main.WorldToScreenPoint(TrackObject.transform.position) + Offset;
+            transform.position = Camera.main.WorldToScreenPoint(TrackObject.transform.position) + Offset;
             // Renames the target to this label's text on every frame.
-            TrackObject.name = transform.GetComponent<UnityEngine.UI.Text>().text;
+            TrackObject.name = GetComponent<UnityEngine.UI.Text>().text;
         }
     }
 

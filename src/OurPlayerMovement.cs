@@ -162,7 +162,7 @@ public class OurPlayerMovement : MonoBehaviour
             if (SnowBallChild.transform.localScale.z > 0.4f)
             {
                 // Stops the growth tween before detaching, so it no longer scales the thrown ball.
-                SnowBallChild.gameObject.transform.DOKill();
+                SnowBallChild.transform.DOKill();
                 SnowBallChild.transform.parent = null;
                 SnowBallChild.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.None;
                 // The throw direction is handed to SnowBallBehaviour before the force is applied.
@@ -191,7 +191,7 @@ public class OurPlayerMovement : MonoBehaviour
                 gameObject.SetActive(false);
                 if (WhoShootedMe != null)
                 {
-                    KGlobal.ByKillName = WhoShootedMe.gameObject.transform.GetChild(0).name;
+                    KGlobal.ByKillName = WhoShootedMe.transform.GetChild(0).name;
                 }
                 CallshowAd();
                 lose.SetActive(true);

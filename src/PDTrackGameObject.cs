@@ -43,9 +43,9 @@ public class PDTrackGameObject : MonoBehaviour
     IEnumerator FindPlayerNameHandler()
     {
         yield return new WaitForSecondsRealtime(0.5f);
-        foreach (GameObject go in GameObject.FindGameObjectsWithTag(("OurPlayerNameHandler")))
+        foreach (GameObject go in GameObject.FindGameObjectsWithTag("OurPlayerNameHandler"))
         {
-            TrackObject = go.gameObject;
+            TrackObject = go;
         }
     }
 
@@ -55,7 +55,7 @@ public class PDTrackGameObject : MonoBehaviour
         if (TrackObject != null)
         {
             // WorldToScreenPoint returns pixels, so Offset is added in screen pixels.
-            gameObject.transform.position = Camera.main.WorldToScreenPoint(TrackObject.transform.position) + Offset;
+            transform.position = Camera.main.WorldToScreenPoint(TrackObject.transform.position) + Offset;
 
         }
         if (TrackObject != null && (TrackObject.transform.parent.gameObject.activeSelf == false))

@@ -76,7 +76,7 @@ public class WCameraFollow : MonoBehaviour
   {
 
     yield return new WaitForSecondsRealtime(0.8f);
-    foreach (GameObject go in GameObject.FindGameObjectsWithTag(("Target")))
+    foreach (GameObject go in GameObject.FindGameObjectsWithTag("Target"))
     {
 
       PlayersAmount += 1;
