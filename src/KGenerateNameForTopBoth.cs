@@ -6,18 +6,18 @@ public class KGenerateNameForTopBoth : MonoBehaviour
 {
     public List<string> names;
     public string[] lines;
-    string TheNameTodisplay;
-    Text name;
+    string TheNameToDisplay;
+    Text nameText;
 
     // Start is called before the first frame update
     void Start()
     {
-        name = GetComponent<Text>();
+        nameText = GetComponent<Text>();
         TextAsset txts = Resources.Load<TextAsset>("OurListOfNames");
         // One entry per line of the text asset; empty lines (a trailing newline) and the "\r" of
         // CRLF endings give no entry.
         string[] arrayLine = txts.text.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
-        TheNameTodisplay = arrayLine[UnityEngine.Random.Range(0, arrayLine.Length)];
+        TheNameToDisplay = arrayLine[UnityEngine.Random.Range(0, arrayLine.Length)];
         
 
 
@@ -31,11 +31,11 @@ public class KGenerateNameForTopBoth : MonoBehaviour
         // the target's name.
         if (GetComponent<KTrackGameObject>().TrackObject!=null)
         {
-            name.text = TheNameTodisplay;
+            nameText.text = TheNameToDisplay;
         }
         else
         {
-            name.text = string.Empty;
+            nameText.text = string.Empty;
         }
     }
 }

@@ -5,17 +5,17 @@ using UnityEngine.UI;
 public class PlayerNameTexting : MonoBehaviour
 {
    
-    Text name;
+    Text nameText;
     // Start is called before the first frame update
     void Start()
     {
-        name = GetComponent<Text>();
+        nameText = GetComponent<Text>();
     }
 
     // Update is called once per frame
     void Update()
     {
         // Reads the saved name every frame and falls back to the default when none is stored.
-        name.text = PlayerPrefs.GetString("SixName", "帅帅的我");
+        nameText.text = PlayerPrefs.GetString("SixName", "帅帅的我");
     }
 }
